@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ALVIFEN;
-using ALVIFEN.SO;
 using DG.Tweening;
-using static ALVIFEN.VideoManager;
 using S1;
 
 namespace S1
@@ -422,8 +419,11 @@ namespace S1
 
             taskObjectsSequence.AppendCallback(() =>
             {
-                // Shows the text again even when leaving the scene, right after Cleaning hid it.
-                MessageBoard.Instance.Show(m_CurrentTaskInfo.Task.Text);
+                // The task's text comes with its tiles, not when they leave the scene.
+                if (moveOntoScene)
+                {
+                    MessageBoard.Instance.Show(m_CurrentTaskInfo.Task.Text);
+                }
             });
 
             // Runs right after the last move starts, not after it finishes, except that a 0.5 s
@@ -523,6 +523,7 @@ namespace S1
 
                 questionObject.AnswerIndex = i;
                 questionObject.SetTexture(task.QuestionElements[i].Texture);
+                questionObject.SetColor(task.QuestionElements[i].BackgroundColor);
 
                 questionObject.ObjectPlace = m_CurrentObjectPlaceLayout.Places[i];
                 m_CurrentObjectPlaceLayout.Places[i].Object = questionObject;
@@ -565,6 +566,8 @@ namespace S1
                 {
                     answerObject.SetTexture(task.Answers[i].Texture);
                 }
+
+                answerObject.SetColor(task.Answers[i].BackgroundColor);
 
                 answerObject.ReturnPlace = m_AnswerObjectsLayout.Places[i];
                 // Each new tile adds a handler; tiles are destroyed on cleanup, so handlers are

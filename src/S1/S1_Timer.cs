@@ -68,15 +68,15 @@ namespace S1
 
         private IEnumerator TimeMeasurementProcess()
         {
-            // Seconds are not zero-padded, so 1:05 displays as "1:5".
-            m_Components.m_Text.text = m_TimeLeft.Minutes.ToString() + ":" + m_TimeLeft.Seconds.ToString();
+            // Seconds are zero-padded, so 1:05 displays as "1:05".
+            m_Components.m_Text.text = m_TimeLeft.Minutes.ToString() + ":" + m_TimeLeft.Seconds.ToString("00");
 
             while (m_TimeLeft.Ticks > 0)
             {
                 // Real time is used, so the countdown keeps running while Time.timeScale is zero.
                 yield return new WaitForSecondsRealtime(1.0f);
                 m_TimeLeft = m_TimeLeft.Subtract(new TimeSpan(0, 0, 1));
-                m_Components.m_Text.text = m_TimeLeft.Minutes.ToString() + ":" + m_TimeLeft.Seconds.ToString();
+                m_Components.m_Text.text = m_TimeLeft.Minutes.ToString() + ":" + m_TimeLeft.Seconds.ToString("00");
                 yield return null;
             }
 

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using SMVR;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
