@@ -36,8 +36,6 @@ namespace UnityEngine
         public override bool Equals(object other) { return ReferenceEquals(this, other); }
         public override int GetHashCode() { return m_InstanceID; }
 
-        public static Object Instantiate(Object original) { return Engine.Clone(original, null, null); }
-
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             return Engine.Clone(original, position, rotation);
@@ -327,9 +325,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static System.Random s_Random = new System.Random();
-
-        public static void InitState(int seed) { s_Random = new System.Random(seed); }
+        private static readonly System.Random s_Random = new System.Random();
 
         public static int Range(int minInclusive, int maxExclusive)
         {
@@ -457,7 +453,7 @@ namespace UnityEngine
     /// </summary>
     public static class Engine
     {
-        public const float FrameTime = 1f / 60f;
+        internal const float FrameTime = 1f / 60f;
 
         internal static readonly List<GameObject> s_Objects = new List<GameObject>();
         internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
@@ -466,7 +462,7 @@ namespace UnityEngine
         private static long s_Frame;
 
         /// <summary>Seconds of play since the world began.</summary>
-        public static double Time { get { return s_Frame / 60.0; } }
+        internal static double Time { get { return s_Frame / 60.0; } }
 
         public static IEnumerable<GameObject> Objects { get { return s_Objects.ToArray(); } }
 
@@ -583,11 +579,11 @@ namespace UnityEngine
 
         /// <summary>
         /// Instantiate: copies the whole hierarchy with its components and serialized fields,
-        /// pointing references into the hierarchy at the copy's parts, then awakes the copy.
+        /// pointing references into the hierarchy at the copy's parts, places it, then awakes it.
         /// </summary>
-        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
         {
-            GameObject source = original as GameObject ?? ((Component)original).gameObject;
+            GameObject source = (GameObject)original;
             Dictionary<object, object> map = new Dictionary<object, object>();
             GameObject clone = CloneHierarchy(source, null, map);
             clone.name = source.name + "(Clone)";
@@ -598,21 +594,18 @@ namespace UnityEngine
                     Serialization.CopyFields(pair.Key, pair.Value, map);
                 }
             }
-            if (position.HasValue)
+            Vector3 offset = position - source.transform.position;
+            foreach (object copy in map.Values)
             {
-                Vector3 offset = position.Value - source.transform.position;
-                foreach (object copy in map.Values)
+                Transform transform = copy as Transform;
+                if (transform != null)
                 {
-                    Transform transform = copy as Transform;
-                    if (transform != null)
-                    {
-                        transform.position = transform.position + offset;
-                    }
+                    transform.position = transform.position + offset;
                 }
-                clone.transform.rotation = rotation.Value;
             }
+            clone.transform.rotation = rotation;
             Activate(clone);
-            return (Object)map[original];
+            return clone;
         }
 
         private static GameObject CloneHierarchy(GameObject source, Transform parent, Dictionary<object, object> map)
