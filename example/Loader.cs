@@ -39,7 +39,7 @@ public static class Loader
         }
     }
 
-    public static object Get(object target, string name)
+    private static object Get(object target, string name)
     {
         return Field(target, name).GetValue(target);
     }

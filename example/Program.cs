@@ -131,10 +131,8 @@ public class Game
             Transform transform = gameObject.transform;
             StringBuilder line = new StringBuilder(string.Format("#{0} {1} pos {2} rot {3} scale {4}", gameObject.GetInstanceID(),
                 gameObject.name, transform.position, transform.eulerAngles, transform.localScale));
-            if (!string.IsNullOrEmpty(Shown(gameObject)))
-            {
-                line.Append(" \"" + Shown(gameObject) + "\"");
-            }
+            string shown = Shown(gameObject);
+            line.Append(string.IsNullOrEmpty(shown) ? string.Empty : " \"" + shown + "\"");
             MeshRenderer renderer = gameObject.GetComponent<MeshRenderer>();
             if (renderer != null)
             {
