@@ -79,7 +79,7 @@ public class Game
         Run(0);
     }
 
-    /// <summary>Runs the frames, then on until no tween is playing (60 s at most); shows a new board text and the game's end.</summary>
+    /// <summary>Runs the frames, then on until no tween is playing (60 s at most); shows a new board text and, at the game's end, the scene, as look shows it.</summary>
     private void Run(int frames)
     {
         for (int i = 0; !Finished && (i < frames || i < frames + MaxSettleFrames && DOTween.TotalPlayingTweens() > 0); i++)
@@ -93,6 +93,7 @@ public class Game
         }
         if (Finished)
         {
+            Look();
             Console.WriteLine("Game finished");
             foreach (KeyValuePair<string, string> stat in Session.Instance.m_CurrentlyScelectedScenarioInfo.Stats)
             {
