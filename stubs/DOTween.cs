@@ -17,6 +17,7 @@ namespace DG.Tweening
     {
         public TweenCallback onComplete;
 
+        internal object m_Target;
         internal Ease m_Ease = Ease.Linear;
         internal bool m_IsPlaying = true;
         internal bool m_IsComplete;
@@ -74,8 +75,9 @@ namespace DG.Tweening
         private Action<float, float> m_Apply;
 
         /// <param name="start">Reads the start value when the tween starts and gives what sets the value from the eased share before and now.</param>
-        internal Tweener(float duration, Func<Action<float, float>> start)
+        internal Tweener(object target, float duration, Func<Action<float, float>> start)
         {
+            m_Target = target;
             m_Duration = duration;
             m_Start = start;
             DOTween.s_Tweens.Add(this);
@@ -195,19 +197,22 @@ namespace DG.Tweening
             return tween;
         }
 
+        /// <summary>Stops the target's tweens that are not in a sequence, without their onComplete.</summary>
+        public static int DOKill(this Component target) { return DOTween.s_Tweens.RemoveAll(t => t.m_Target == target); }
+
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
         {
-            return To(() => target.position, value => target.position = value, endValue, duration);
+            return To(target, () => target.position, value => target.position = value, endValue, duration);
         }
 
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration)
         {
-            return To(() => target.eulerAngles, value => target.eulerAngles = value, endValue, duration);
+            return To(target, () => target.eulerAngles, value => target.eulerAngles = value, endValue, duration);
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
-            return To(() => target.localScale, value => target.localScale = value, endValue, duration);
+            return To(target, () => target.localScale, value => target.localScale = value, endValue, duration);
         }
 
         public static Tweener DOScale(this Transform target, float endValue, float duration)
@@ -217,7 +222,7 @@ namespace DG.Tweening
 
         public static Tweener DOScaleY(this Transform target, float endValue, float duration)
         {
-            return To(() => new Vector3(0f, target.localScale.y, 0f),
+            return To(target, () => new Vector3(0f, target.localScale.y, 0f),
                       value => target.localScale = new Vector3(target.localScale.x, value.y, target.localScale.z),
                       new Vector3(0f, endValue, 0f), duration);
         }
@@ -225,20 +230,20 @@ namespace DG.Tweening
         /// <summary>Adds its change to the position, so several such moves on one transform combine.</summary>
         public static Tweener DOBlendableMoveBy(this Transform target, Vector3 byValue, float duration)
         {
-            return new Tweener(duration, () => (before, now) => target.position = target.position + byValue * (now - before));
+            return new Tweener(target, duration, () => (before, now) => target.position = target.position + byValue * (now - before));
         }
 
         public static Tweener DOFade(this Text target, float endValue, float duration)
         {
-            return To(() => new Vector3(0f, 0f, target.color.a),
+            return To(target, () => new Vector3(0f, 0f, target.color.a),
                       value => target.color = new Color(target.color.r, target.color.g, target.color.b, value.z),
                       new Vector3(0f, 0f, endValue), duration);
         }
 
         /// <summary>A tween from the value read when it starts to the end value.</summary>
-        private static Tweener To(Func<Vector3> getter, Action<Vector3> setter, Vector3 endValue, float duration)
+        private static Tweener To(object target, Func<Vector3> getter, Action<Vector3> setter, Vector3 endValue, float duration)
         {
-            return new Tweener(duration, () =>
+            return new Tweener(target, duration, () =>
             {
                 Vector3 start = getter();
                 return (before, now) => setter(start + (endValue - start) * now);

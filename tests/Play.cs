@@ -32,6 +32,17 @@ internal sealed class Play
         return this;
     }
 
+    /// <summary>The player presses the named object while moves may still run; then the seconds of frames pass.</summary>
+    public Play Press(string name, float seconds)
+    {
+        InteractionManager.Instance.Select(Find(name).GetComponent<Interactable>());
+        for (int frame = 0; frame < seconds * 60; frame++)
+        {
+            Engine.Frame();
+        }
+        return this;
+    }
+
     /// <summary>The text the board shows now.</summary>
     public static string Board { get { return Find("MessageText").GetComponent<Text>().text; } }
 

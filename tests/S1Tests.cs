@@ -72,7 +72,7 @@ public class S1Tests
     [Fact]
     public void S1_3_GoesOnAfterTimeUpAndEndsOnlyOnApply()
     {
-        Play play = new Play("S1_3").Do("wait 920");
+        Play play = new Play("S1_3").Do("wait 900");
 
         Assert.Contains("TimeUp", play.Output);
         Assert.False(play.Game.Finished);

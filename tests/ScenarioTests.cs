@@ -1,4 +1,5 @@
 using System.Linq;
+using S9;
 using UnityEngine;
 using Xunit;
 
@@ -56,6 +57,10 @@ public class ScenarioTests
         // A custom value is chosen like the others.
         play.Do("KOT");
         Play.Near(Play.At("Table_15_Place1"), Play.Showing("KOT").transform.position);
+        // The custom values not chosen go with the other free values.
+        play.Do(Values.Take(14).ToArray());
+        play.Do("Apply");
+        Play.Near(Play.At("DisposePoint"), Play.Showing("NAZWA").transform.position);
     }
 
     [Fact]
@@ -79,6 +84,17 @@ public class ScenarioTests
         play.Do("Box3", "ShelfPlace3", "Verify");
 
         Assert.True(play.Game.Finished);
+
+        // Verify pressed again while the wrong box is on its way back.
+        play = new Play("S2").Do("Box1", "ShelfPlace3").Press("Verify", 0.5f).Press("Verify", 2f);
+        play.Do("Box2", "ShelfPlace3");
+        Play.Near(Play.At("ShelfPlace3"), Play.At("Box2"));
+
+        // Another box put on a shelf while the wrong one is on its way back.
+        play = new Play("S2").Do("Box1", "ShelfPlace3").Press("Verify", 0.5f).Press("Box2", 0f).Press("ShelfPlace1", 2f);
+        Play.Near(Play.At("ShelfPlace1"), Play.At("Box2"));
+        play.Do("Box1", "ShelfPlace2", "Verify");
+        Assert.StartsWith("Pudełka są rozstawione prawidłowo, ale", Play.Board);
     }
 
     [Fact]
@@ -139,5 +155,10 @@ public class ScenarioTests
 
         Assert.True(play.Game.Finished);
         Assert.Equal(new[] { "95", "2" }, new[] { "Points", "Tries" }.Select(Play.Stat));
+
+        // A swap: the old ball is back before the new one has dropped, and clicks wait for the drop.
+        new Play("S9").Do("Tube20", "Ball20", "Ball30").Press("Tube20", 4f).Press("Tube50", 3f);
+        Assert.Equal("Ball30", Play.Find("Tube20").GetComponent<S9_FluidContainer>().AnswerBallInside.name);
+        Assert.Null(Play.Find("Tube50").GetComponent<S9_FluidContainer>().AnswerBallInside);
     }
 }

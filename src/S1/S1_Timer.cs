@@ -77,7 +77,6 @@ namespace S1
                 yield return new WaitForSecondsRealtime(1.0f);
                 m_TimeLeft = m_TimeLeft.Subtract(new TimeSpan(0, 0, 1));
                 m_Components.m_Text.text = m_TimeLeft.Minutes.ToString() + ":" + m_TimeLeft.Seconds.ToString("00");
-                yield return null;
             }
 
             // Raised only when the countdown reaches zero, never when it is stopped.

@@ -103,11 +103,13 @@ namespace S2
 
         /// <summary>
         /// Przesuwa pudełko w dane miejsce; zwraca wstrzymany tween, który uruchamia wywołujący.
+        /// Poprzedni ruch pudełka jest przerywany bez swojej akcji końcowej.
         /// </summary>
         /// <param name="destination">Miejsce docelowe.</param>
         /// <param name="onComplete">Akcja po dotarciu na miejsce.</param>
         public Tweener Move(Vector3 destination, TweenCallback onComplete)
         {
+            transform.DOKill();
             return transform.DOMove(destination, 1f).OnComplete(onComplete).Pause();
         }
     }

@@ -111,9 +111,9 @@ namespace S2
                     SetBoxesInteractable(false);
                     m_CurrentlySelectedBox.Move(m_CurrentlySelectedBox.OriginalPosition, () =>
                     {
-                        // The lambda reads the field when the tween ends, not when it starts;
-                        // boxes are locked meanwhile, so it still holds this box.
-                        BoxPutOnShelfPlace.Invoke(this, new BoxAndShelfEventArgs(m_CurrentlySelectedBox, null));
+                        // The box is taken from the event, not from the field: a push-off by
+                        // Verify that ends meanwhile clears the selection.
+                        BoxPutOnShelfPlace.Invoke(this, new BoxAndShelfEventArgs(e.Box, null));
                     }).Play();
                 }
             }
@@ -130,7 +130,7 @@ namespace S2
                     SetBoxesInteractable(false);
                     m_CurrentlySelectedBox.Move(m_CurrentlySelectedBox.OriginalPosition, () =>
                     {
-                        BoxPutOnShelfPlace.Invoke(this, new BoxAndShelfEventArgs(m_CurrentlySelectedBox, null));
+                        BoxPutOnShelfPlace.Invoke(this, new BoxAndShelfEventArgs(e.Box, null));
                     }).Play();
                 }
             }
@@ -149,10 +149,11 @@ namespace S2
             SetBoxesInteractable(false);
             SetShelvesPlacesInteractable(false);
             // Needs a selected box; this holds because places are unlocked only from
-            // OnBoxSelected.
+            // OnBoxSelected. It is kept here, as a push-off ending meanwhile clears the field.
+            S2_Box box = m_CurrentlySelectedBox;
             m_CurrentlySelectedBox.Move(e.ShelfPlace.transform.position, () =>
             {
-                BoxPutOnShelfPlace.Invoke(this, new BoxAndShelfEventArgs(m_CurrentlySelectedBox, e.ShelfPlace));
+                BoxPutOnShelfPlace.Invoke(this, new BoxAndShelfEventArgs(box, e.ShelfPlace));
             }).Play();
         }
 

@@ -254,10 +254,14 @@ namespace S9
                 oldAnswerBall.Jump(oldAnswerBall.OriginalPosition).Play().onComplete += () =>
                 { 
                     // The tube is marked empty and interaction restored only once the ball is back
-                    // at its original position.
+                    // at its original position. In a swap the selected ball is still dropping into
+                    // this tube, so its drop restores interaction when it ends.
                     fluidContainer.AnswerBallInside = null;
                     oldAnswerBall.StopLookingAtPlayer();
-                    InteractionManager.Instance.enabled = true;
+                    if (m_CurrentlySelectedAnswerBall == null || m_CurrentlySelectedFluidContainer != fluidContainer)
+                    {
+                        InteractionManager.Instance.enabled = true;
+                    }
                 };
             };
             sequence.Join(fluidContainer.FluidTransform.DOScaleY(0.0f, 1.5f));

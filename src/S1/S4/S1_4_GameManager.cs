@@ -120,9 +120,9 @@ namespace S1.S4
 
         private void OnAddCustomValueButtonPressed(object sender, System.EventArgs e)
         {
-            // A new value is only started when a user place is free, so ApplyCustomValue can
-            // always find one.
-            if (m_UserPlaces.GetFirstFreePlace() != null)
+            // A new value is only started when a user place is free and no other value is being
+            // typed, so ApplyCustomValue can always find a place and no started value is lost.
+            if (m_UserPlaces.GetFirstFreePlace() != null && m_CurrentlyEditedCustomValue == null)
             {
                 S1_4_Keyboard.Instance.SetActive(true);
                 CreateCustomValue();
@@ -355,6 +355,10 @@ namespace S1.S4
             m_CurrentlyEditedCustomValue.ReturnPlace.Object = m_CurrentlyEditedCustomValue;
 
             m_CurrentlyEditedCustomValue.Move(m_CurrentlyEditedCustomValue.ReturnPlace, () => { return; } );
+            // The value joins the free pool like the wall values, so if it is not chosen, Apply
+            // disposes of it.
+            m_FreeObjects.Add(m_CurrentlyEditedCustomValue);
+            m_CurrentlyEditedCustomValue = null;
 
             // Once the last user place is taken, adding more values is disabled.
             if (m_UserPlaces.GetFirstFreePlace() == null)
