@@ -26,7 +26,7 @@ namespace S1
             Grid = 1
         }
         #endregion
-        #region Pola prywatne - Evenoormalna serializacja w Inspektorze
+        #region Pola prywatne - serializowane w Inspektorze
         // Zainicjowanie tablic od razu w deklaracji, aby nie trzeba byłoby przy każdej próbie wczytania
         // Taska wstawiać odpowiedniej długości tablicę do Inspektora
         [Tooltip("Elementy graficzne będące częścią pytania.")]

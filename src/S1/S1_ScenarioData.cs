@@ -1,5 +1,4 @@
 using System;
-using S1;
 
 namespace S1
 {
